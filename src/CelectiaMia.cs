@@ -20,7 +20,7 @@ public class CelectiaMia : Actor
         base.Update();
 
         Color.RGBToHSV(text.color, out float H, out float S, out float V);
-        H = Mathf.Clamp(H + Time.deltaTime, 0, 360);
+        H = (H + Time.deltaTime) % 1;
         text.color = Color.HSVToRGB(H, S, V);
     }
 
