@@ -30,14 +30,12 @@ public static class Scenes
         cover.AddComponent<Menu>();
 
         var twi = Actor<Twi>("Twi", 0, 8, new Color(0.7f, 0.5f, 1),
-            new[] { "FirstMeet=Hi! I am Twi.|Start:My gramophone is lost!|Told:Come closer, I will tell you more.", "Second=Let me close my book first.",
-                "Thx=Thanks for listening!|Go:Follow me, I know where it is!", "Gramophone=Here is my gramophone.|But it is silent...",
-                "Token=Take this token.|GiveToken:Bring it to the Mage.", "BuckAbility=Your hat can do more.", "Disc=A disc! Now it can play.",
-                "Adjust=Let us tune the pitch.", "End=The music is back!|End:Thank you, friend!" },
-            new[] { "FirstMeet=Привет! Я Твай.|Start:Мой граммофон пропал!|Told:Подойди ближе, я расскажу.", "Second=Сначала закрою книгу.",
-                "Thx=Спасибо, что выслушал!|Go:За мной, я знаю, где он!", "Gramophone=Вот мой граммофон.|Но он молчит...",
-                "Token=Возьми этот жетон.|GiveToken:Отнеси его Магу.", "BuckAbility=Твоя шляпа умеет больше.", "Disc=Пластинка! Теперь он заиграет.",
-                "Adjust=Настроим высоту звука.", "End=Музыка вернулась!|End:Спасибо, друг!" });
+            new[] { "FirstMeet=Hi, I am Twi.|Start:My gramophone is lost!|Told:Help me find it.", "Second=Wait, my book!", "Thx=Thank you!|Go:Follow me!",
+                "Gramophone=Here it is.|But it is silent.", "Token=Take this token.|GiveToken:Show it to the Mage.", "BuckAbility=Your hat can do more.",
+                "Disc=A disc!", "Adjust=Now tune it.", "End=The music is back!|End:Thank you!" },
+            new[] { "FirstMeet=Привет, я Твай.|Start:Пропал мой граммофон!|Told:Помоги найти его.", "Second=Ой, моя книга!", "Thx=Спасибо!|Go:За мной!",
+                "Gramophone=Вот он.|Но он молчит.", "Token=Возьми жетон.|GiveToken:Покажи его Магу.", "BuckAbility=Шляпа умеет больше.",
+                "Disc=Пластинка!", "Adjust=Теперь настрой.", "End=Музыка вернулась!|End:Спасибо!" });
         var twiTrigger = Box(Make("TwiTrigger", 0, 1, 20), 2, 2, 2, true).gameObject.AddComponent<TriggerCheck>();
         twi.gameObject.AddComponent<NavMeshAgent>().enabled = false;
         twi.gameObject.AddComponent<Animator>();
@@ -52,20 +50,20 @@ public static class Scenes
             canvas.Find(screen).gameObject.SetActive(false);
 
         var celestia = Actor<CelectiaMia>("CelestiaMia", -8, 8, new Color(1, 0.9f, 0.5f),
-            new[] { "Hi=Hello, little pony.|FetchTwi:I will call Twi for you." }, new[] { "Hi=Здравствуй, маленькая пони.|FetchTwi:Я позову Твай." });
+            new[] { "Hi=Hello, little pony.|FetchTwi:I will call Twi." }, new[] { "Hi=Здравствуй, пони.|FetchTwi:Я позову Твай." });
         var title = Text(Make("Title", -8, 3, 8, celestia.transform), "Celestia Mia");
         title.color = Color.red;
         Engine.Set(celestia, "text", title);
         var mage = Actor<Mage>("MageActor", 8, 8, new Color(0.4f, 0.6f, 1),
-            new[] { "Sleep=Zzz...", "Awake=Who woke me up?|Navigate:Guide my picture through the walls.", "Navigate=Stand on Left and Up to move my picture.", "Help=Help! I am stuck in the last wall!" },
-            new[] { "Sleep=Хр-р...", "Awake=Кто меня разбудил?|Navigate:Проведи мой портрет сквозь стены.", "Navigate=Встань на Left и Up, чтобы двигать портрет.", "Help=Помоги! Я застрял в последней стене!" });
+            new[] { "Sleep=Zzz...", "Awake=Who woke me?|Navigate:Guide my picture.", "Navigate=Use Left and Up.", "Help=Help me out!" },
+            new[] { "Sleep=Хр-р...", "Awake=Кто меня разбудил?|Navigate:Проведи мой портрет.", "Navigate=Жми Left и Up.", "Help=Помоги мне!" });
 
         var pad = Make("ControlPad", 8, 0, -8);
         foreach (var button in new[] { "Left", "Up" })
             Box(Make(button, button == "Left" ? 6 : 10, 0.5f, -8, pad.transform), 1, 1, 1, true).gameObject.AddComponent<MageControllButton>();
         var ice = Actor<MageIce>("IceBlock", 8, -14, new Color(0.6f, 0.9f, 1),
-            new[] { "NotExpected=I did not expect to be free!", "GoToPit=Push me into the pit, please.", "InPit=It is nice and cold down here.", "End=Reward:Here is a gift for you." },
-            new[] { "NotExpected=Не думал, что буду свободен!", "GoToPit=Столкни меня в яму, пожалуйста.", "InPit=Здесь приятно холодно.", "End=Reward:Вот тебе подарок." });
+            new[] { "NotExpected=I am free!", "GoToPit=Push me into the pit.", "InPit=Nice and cold.", "End=Reward:A gift for you." },
+            new[] { "NotExpected=Я свободен!", "GoToPit=Столкни меня в яму.", "InPit=Как холодно.", "End=Reward:Тебе подарок." });
         Engine.Set(ice, "Disc", Engine.Prefab(Make("Disc", 0, 0, 0)));
         var maze = Engine.Set(pad.AddComponent<MageControlPad>(), "Mage", new Material { name = "Mage" }, "Void", new Material { name = "Void" }, "IceBlock", Engine.Prefab(ice.gameObject));
         for (var i = 0; i < 4; i++)

@@ -75,8 +75,6 @@ namespace UnityEngine
             return nearest < maxDistance;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
-
         internal static void Step(float deltaTime)
         {
             foreach (var body in Engine.Live<Component>())
