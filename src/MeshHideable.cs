@@ -8,6 +8,8 @@ public class MeshHideable : HideableBase
     public override bool IsHide() {  return !meshRenderer.enabled; }
     private void Update()
     {
+        if (!Debug.isDebugBuild)
+            return;
         if (Input.GetKeyDown(KeyCode.D))
         {
             StartCoroutine(Show());

@@ -44,7 +44,7 @@ public class Twi : Actor
         base.Update();
         if(!locked && agent.enabled)
         {
-            if(agent.remainingDistance < 2.5f)
+            if(!agent.pathPending && agent.remainingDistance < 2.5f)
             {
                 anim.SetBool("Run", false);
                 agent.isStopped = true;

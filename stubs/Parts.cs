@@ -68,6 +68,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        public static bool isDebugBuild = true;
+
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default)
         {
         }

@@ -115,18 +115,27 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public bool isStopped;
         private Vector3? destination;
+        private Vector3? asked;
+        private int askedFrame;
 
         public float remainingDistance => Vector3.Distance(transform.position, destination ?? transform.position);
         public Vector3 nextPosition => transform.position;
+        public bool pathPending => asked != null;
 
         public bool SetDestination(Vector3 target)
         {
-            destination = target;
+            asked = target;
+            askedFrame = Time.frameCount;
             return true;
         }
 
         internal override void Step(float deltaTime)
         {
+            if (asked != null && Time.frameCount > askedFrame + 1)
+            {
+                destination = asked;
+                asked = null;
+            }
             if (enabled && !isStopped && remainingDistance > 0)
                 transform.position += (destination.Value - transform.position) * Math.Min(1, speed * deltaTime / remainingDistance);
         }

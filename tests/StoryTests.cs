@@ -163,6 +163,7 @@ public class QuestTests : GameTest
         Submit(2);
         Assert.Equal("I will call Twi.", Shown("SpeechBox"));
         Frames(10);
+        Assert.True(Find("Twi").GetComponent<Animator>().GetBool("Run"));
         Assert.True(Find("Twi").GetComponent<SpriteRenderer>().flipX);
         Color.RGBToHSV(Find("Title").GetComponent<TMPro.TMP_Text>().color, out var before, out _, out _);
         Frames(6);

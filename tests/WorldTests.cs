@@ -113,7 +113,7 @@ public class MotionTests : GameTest
     }
 
     [Fact]
-    public void HideableShrinksToNothingOnAAndGrowsBackOnD()
+    public void HideableShrinksToNothingOnAAndGrowsBackOnDInADebugBuildOnly()
     {
         Scenes.Pony();
         var cube = Find("Cube").GetComponent<MeshHideable>();
@@ -127,6 +127,11 @@ public class MotionTests : GameTest
         Frames(40);
         Assert.Equal(1, cube.transform.localScale.y);
         Near(new Vector3(3, 0.5f, 0), At("Cube"));
+        Debug.isDebugBuild = false;
+        Frames(1, "A");
+        Debug.isDebugBuild = true;
+        Frames(40);
+        Assert.False(cube.IsHide());
     }
 
     [Fact]
