@@ -24,41 +24,41 @@ public class Actor : MonoBehaviour
     {
         if (InteractionBox == null)
             InteractionBox = GameObject.Find("Canvas").transform.Find("InteractBox").gameObject;
-        Transform hideable;
+        Transform speechRoot;
         if (PlayerPrefs.GetInt("Language") == 0)
         {
-            hideable = transform.Find("SpeechesEN");
+            speechRoot = transform.Find("SpeechesEN");
         }
         else
         {
-            hideable = transform.Find("SpeechesRU");
+            speechRoot = transform.Find("SpeechesRU");
             isEn = false;
         }
 
-        if (hideable != null)
+        if (speechRoot != null)
         {
-            hideable.GetComponentsInChildren<Speech>(speeches);
+            speechRoot.GetComponentsInChildren<Speech>(speeches);
         }
     }
     protected virtual void Update()
     {
         if(PlayerPrefs.GetInt("Language") == 0 && !isEn)
         {
-            var hideable = transform.Find("SpeechesEN");
+            var speechRoot = transform.Find("SpeechesEN");
 
-            if (hideable != null)
+            if (speechRoot != null)
             {
-                hideable.GetComponentsInChildren<Speech>(speeches);
+                speechRoot.GetComponentsInChildren<Speech>(speeches);
             }
             isEn = true;
         }
         if (PlayerPrefs.GetInt("Language") == 1 && isEn)
         {
-            var hideable = transform.Find("SpeechesRU");
+            var speechRoot = transform.Find("SpeechesRU");
 
-            if (hideable != null)
+            if (speechRoot != null)
             {
-                hideable.GetComponentsInChildren<Speech>(speeches);
+                speechRoot.GetComponentsInChildren<Speech>(speeches);
             }
             isEn = false;
         }
