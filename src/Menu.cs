@@ -17,9 +17,9 @@ public class Menu : MonoBehaviour
     {
         if (image != null)
         {
-            var img = image.color;
-            img.a -= Time.deltaTime;
-            image.color = img;
+            var color = image.color;
+            color.a -= Time.deltaTime;
+            image.color = color;
             if (image.color.a <= 0f)
             {
                 Destroy(gameObject);
