@@ -16,7 +16,7 @@ public class UseHat : MonoBehaviour
         HatAbilities = HatAbilitiesDict.ToDictionary();
         Goals = TransformDict.ToDictionary();
         PlayerPrefs.SetInt("Twi", 1);
-        HatPosition = transform.Find("HatPosition").transform;
+        HatPosition = transform.Find("HatPosition");
     }
 
     public void Use()
