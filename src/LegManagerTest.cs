@@ -48,37 +48,37 @@ public class LegManagerTest : MonoBehaviour
         bool toRotate = false;
         var lenght = RotateLenght;
         var front = FrontPoint.position;
-        RaycastHit hit2;
+        RaycastHit hit;
         var frontDist = lenght * 2;
-        if (Physics.Raycast(front, Vector3.down, out hit2, lenght))
+        if (Physics.Raycast(front, Vector3.down, out hit, lenght))
         {
-            Debug.DrawLine(front, hit2.point, Color.red);
-            frontDist = Vector3.Distance(front, hit2.point);
+            Debug.DrawLine(front, hit.point, Color.red);
+            frontDist = Vector3.Distance(front, hit.point);
             toRotate = true;
         }
         else
         {
             Debug.DrawLine(front, front + transform.TransformDirection(Vector3.down) * lenght, Color.green);
-            if (Physics.Raycast(front, transform.TransformDirection(Vector3.down), out hit2, frontDist))
+            if (Physics.Raycast(front, transform.TransformDirection(Vector3.down), out hit, frontDist))
             {
-                frontDist = Vector3.Distance(front, hit2.point);
+                frontDist = Vector3.Distance(front, hit.point);
             }
         }
 
         var back = BackPoint.position;
         var backDist = lenght * 2;
-        if (Physics.Raycast(back, transform.TransformDirection(Vector3.down), out hit2, lenght))
+        if (Physics.Raycast(back, transform.TransformDirection(Vector3.down), out hit, lenght))
         {
-            Debug.DrawLine(back, hit2.point, Color.red);
-            backDist = Vector3.Distance(back, hit2.point);
+            Debug.DrawLine(back, hit.point, Color.red);
+            backDist = Vector3.Distance(back, hit.point);
             toRotate = true;
         }
         else
         {
             Debug.DrawLine(back, back + transform.TransformDirection(Vector3.down) * lenght, Color.green);
-            if (Physics.Raycast(back, transform.TransformDirection(Vector3.down), out hit2, backDist))
+            if (Physics.Raycast(back, transform.TransformDirection(Vector3.down), out hit, backDist))
             {
-                backDist = Vector3.Distance(back, hit2.point);
+                backDist = Vector3.Distance(back, hit.point);
             }
         }
         transform.Rotate(Vector3.right * (frontDist - backDist), Space.Self);
@@ -142,26 +142,26 @@ public class LegManagerTest : MonoBehaviour
 
     private void Hover()
     {
-        RaycastHit hit2;
-        if (Physics.Raycast(transform.position, Vector3.down, out hit2))
+        RaycastHit hit;
+        if (Physics.Raycast(transform.position, Vector3.down, out hit))
         {
             var angle = transform.localRotation.eulerAngles.x;
             if(angle >= 180)
             {
                 angle -= 360;
             }
-            angle = force - Mathf.Clamp((Mathf.Abs(angle)), 0f, 25f);
-            var dist = Mathf.Abs(1 / Vector3.Distance(hit2.point, transform.position));
+            angle = force - Mathf.Clamp(Mathf.Abs(angle), 0f, 25f);
+            var dist = Mathf.Abs(1 / Vector3.Distance(hit.point, transform.position));
             rig.AddForce(Vector3.up * angle * dist, ForceMode.Force);
         }
     }
     private bool CheckGround(float add = 1)
     {
         var from = transform.position;
-        RaycastHit hit2;
-        if (Physics.Raycast(from, Vector3.down, out hit2, height * add))
+        RaycastHit hit;
+        if (Physics.Raycast(from, Vector3.down, out hit, height * add))
         {
-            Debug.DrawLine(from, hit2.point, Color.red);
+            Debug.DrawLine(from, hit.point, Color.red);
             return true;
         }
         Debug.DrawLine(from, from + Vector3.down * height * add);
